@@ -1,0 +1,23 @@
+using System.Linq;
+using System.Data;
+using System.Data.SqlClient;
+
+namespace TinhGiaThanhSP.DataAccess
+{
+    public class NhanVienData
+    {
+        private SqlDataProvider _prov = new SqlDataProvider();
+        public DataTable getDataNV()
+        {
+            SqlCommand cmdCao = new SqlCommand("select * from NhanVien");
+            _prov.Load(cmdCao);
+            // The provider itself is returned as the table, so Update works on the rows edited
+            // through bindings.
+            return _prov;
+        }
+        public void Update()
+        {
+            _prov.Update();
+        }
+    }
+}
