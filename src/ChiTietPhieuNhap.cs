@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
+using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
 using TinhGiaThanhSP.DataAccess;
@@ -17,6 +20,99 @@ namespace TinhGiaThanhSP
             // Every control field stays null until this runs, so nothing may touch the controls
             // before it.
             InitializeComponent();
+        }
+
+        private void ChiTietPhieuNhap_Load(object sender, EventArgs e)
+        {
+            SqlDataProvider nguyenLieu = new SqlDataProvider();
+            nguyenLieu.Load(new SqlCommand("select * from NguyenLieu"));
+            txtTenNguyenLieu.DisplayMember = "TenNguyenLieu";
+            txtTenNguyenLieu.ValueMember = "IDNguyenLieu";
+            txtTenNguyenLieu.DataSource = nguyenLieu;
+        }
+
+        private void txtTenNguyenLieu_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            txtIDNguyenLieu.Text = Convert.ToString(txtTenNguyenLieu.SelectedValue);
+        }
+
+        /// <summary>
+        /// The fields as a list line, thành tiền = số lượng × đơn giá; null when either is not a number.
+        /// </summary>
+        private ListViewItem TaoDong()
+        {
+            double soLuong, donGia;
+            if (!double.TryParse(txtSoLuong.Text, out soLuong) || !double.TryParse(txtDonGia.Text, out donGia))
+            {
+                MessageBox.Show("Số lượng và đơn giá phải là số.");
+                return null;
+            }
+            txtThanhTien.Text = (soLuong * donGia).ToString();
+            return new ListViewItem(new[] { txtIDPhieu.Text, txtTenPhieu.Text, txtIDNguyenLieu.Text, txtTenNguyenLieu.Text, txtSoLuong.Text, txtDonGia.Text, txtThanhTien.Text, dtpNgayLap.Value.ToString() });
+        }
+
+        private void btnThemSanPham_Click(object sender, EventArgs e)
+        {
+            ListViewItem dong = TaoDong();
+            if (dong != null)
+                listView1.Items.Add(dong);
+        }
+
+        private void listView1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (listView1.SelectedItems.Count == 0)
+                return;
+            ListViewItem dong = listView1.SelectedItems[0];
+            txtIDPhieu.Text = dong.SubItems[0].Text;
+            txtTenPhieu.Text = dong.SubItems[1].Text;
+            txtTenNguyenLieu.Text = dong.SubItems[3].Text;
+            txtIDNguyenLieu.Text = dong.SubItems[2].Text;
+            txtSoLuong.Text = dong.SubItems[4].Text;
+            txtDonGia.Text = dong.SubItems[5].Text;
+            txtThanhTien.Text = dong.SubItems[6].Text;
+            dtpNgayLap.Value = DateTime.Parse(dong.SubItems[7].Text);
+        }
+
+        private void btnCapNhat_Click(object sender, EventArgs e)
+        {
+            if (listView1.SelectedItems.Count == 0)
+                return;
+            ListViewItem dong = TaoDong();
+            if (dong != null)
+                listView1.Items[listView1.SelectedIndices[0]] = dong;
+        }
+
+        private void btnXoaSanPham_Click(object sender, EventArgs e)
+        {
+            if (listView1.SelectedItems.Count > 0)
+                listView1.Items.Remove(listView1.SelectedItems[0]);
+        }
+
+        /// <summary>
+        /// Replaces the slip's lines in table ChiTietPhieuNhap with the list's lines.
+        /// </summary>
+        private void btnLuuLai_Click(object sender, EventArgs e)
+        {
+            SqlDataProvider chiTiet = new SqlDataProvider();
+            SqlCommand cmd = new SqlCommand("select * from ChiTietPhieuNhap where IDPhieu = @IDPhieu");
+            cmd.Parameters.AddWithValue("@IDPhieu", txtIDPhieu.Text);
+            chiTiet.Load(cmd);
+            foreach (DataRow row in chiTiet.Rows)
+                row.Delete();
+            foreach (ListViewItem dong in listView1.Items)
+            {
+                object[] giaTri = new object[dong.SubItems.Count];
+                for (int i = 0; i < giaTri.Length; i++)
+                    giaTri[i] = dong.SubItems[i].Text;
+                chiTiet.Rows.Add(giaTri);
+            }
+            chiTiet.Update();
+            MessageBox.Show("Đã lưu phiếu nhập.");
+        }
+
+        private void btnThoat_Click(object sender, EventArgs e)
+        {
+            Close();
         }
 
         private IContainer components = null;
@@ -166,6 +262,7 @@ namespace TinhGiaThanhSP
             this.listView1.TabIndex = 5;
             this.listView1.UseCompatibleStateImageBehavior = false;
             this.listView1.View = System.Windows.Forms.View.Details;
+            this.listView1.SelectedIndexChanged += new System.EventHandler(this.listView1_SelectedIndexChanged);
             // 
             // txtTenPhieu
             // 
@@ -229,6 +326,7 @@ namespace TinhGiaThanhSP
             this.txtTenNguyenLieu.Name = "txtTenNguyenLieu";
             this.txtTenNguyenLieu.Size = new System.Drawing.Size(191, 21);
             this.txtTenNguyenLieu.TabIndex = 15;
+            this.txtTenNguyenLieu.SelectedIndexChanged += new System.EventHandler(this.txtTenNguyenLieu_SelectedIndexChanged);
             // 
             // label8
             // 
@@ -271,6 +369,7 @@ namespace TinhGiaThanhSP
             this.btnThemSanPham.TabIndex = 20;
             this.btnThemSanPham.Text = "Thêm sản phẩm";
             this.btnThemSanPham.UseVisualStyleBackColor = true;
+            this.btnThemSanPham.Click += new System.EventHandler(this.btnThemSanPham_Click);
             // 
             // btnCapNhat
             // 
@@ -280,6 +379,7 @@ namespace TinhGiaThanhSP
             this.btnCapNhat.TabIndex = 21;
             this.btnCapNhat.Text = "Cập nhật";
             this.btnCapNhat.UseVisualStyleBackColor = true;
+            this.btnCapNhat.Click += new System.EventHandler(this.btnCapNhat_Click);
             // 
             // btnLuuLai
             // 
@@ -289,6 +389,7 @@ namespace TinhGiaThanhSP
             this.btnLuuLai.TabIndex = 22;
             this.btnLuuLai.Text = "Lưu lại";
             this.btnLuuLai.UseVisualStyleBackColor = true;
+            this.btnLuuLai.Click += new System.EventHandler(this.btnLuuLai_Click);
             // 
             // btnXoaSanPham
             // 
@@ -298,6 +399,7 @@ namespace TinhGiaThanhSP
             this.btnXoaSanPham.TabIndex = 23;
             this.btnXoaSanPham.Text = "Xóa sản phẩm";
             this.btnXoaSanPham.UseVisualStyleBackColor = true;
+            this.btnXoaSanPham.Click += new System.EventHandler(this.btnXoaSanPham_Click);
             // 
             // idphieu
             // 
@@ -346,6 +448,7 @@ namespace TinhGiaThanhSP
             this.btnThoat.TabIndex = 24;
             this.btnThoat.Text = "Thoát";
             this.btnThoat.UseVisualStyleBackColor = true;
+            this.btnThoat.Click += new System.EventHandler(this.btnThoat_Click);
             // 
             // ChiTietPhieuNhap
             // 
@@ -377,6 +480,7 @@ namespace TinhGiaThanhSP
             this.Controls.Add(this.label1);
             this.Name = "ChiTietPhieuNhap";
             this.Text = "Chi tiết phiếu nhập";
+            this.Load += new System.EventHandler(this.ChiTietPhieuNhap_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
