@@ -24,28 +24,35 @@ namespace TinhGiaThanhSP
             Controls.Add(dgv);
             Controls.Add(bdn);
             bdn.AddNewItem.Click += (s, e) => bdn.BindingSource.MoveLast();
-            bdn.Items.Add(new ToolStripButton("Lưu", null, (s, e) =>
+            // The navigator validates nothing before its items act, and a toolbar item takes no
+            // focus: the focused field's value is written first, as leaving it would.
+            bdn.ItemClicked += (s, e) =>
             {
-                // A toolbar button takes no focus: the focused field's value is written first.
                 if (ActiveControl != null)
                     foreach (Binding b in ActiveControl.DataBindings)
                         b.WriteValue();
+            };
+            bdn.Items.Add(new ToolStripButton("Lưu", null, (s, e) =>
+            {
                 bdn.BindingSource.EndEdit();
                 Luu();
+                bdn.BindingSource.ResetBindings(false);
             }));
         }
 
         /// <summary>
         /// The fields join the form only here, so that their bindings show the first row after these
-        /// handlers are on: a date goes to its picker in the picker's own format, also at midnight,
-        /// and an empty number or date field is written as NULL instead of holding the focus.
+        /// handlers are on: a date goes to its picker in the picker's own format, also at midnight, an
+        /// empty date shows as now, and an empty number field is written as NULL instead of holding
+        /// the focus.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             foreach (Control c in pnl.Controls)
                 foreach (Binding b in c.DataBindings)
                 {
-                    b.Format += (s, ev) => { if (ev.Value is DateTime) ev.Value = ((DateTime)ev.Value).ToString(DinhDangNgay); };
+                    if (c is DateTimePicker)
+                        b.Format += (s, ev) => ev.Value = (ev.Value as DateTime? ?? DateTime.Now).ToString(DinhDangNgay);
                     b.Parse += (s, ev) => { if ("".Equals(ev.Value) && ev.DesiredType.IsValueType) ev.Value = DBNull.Value; };
                 }
             Controls.Add(pnl);
