@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using TinhGiaThanhSP.DataAccess;
 using Xunit;
@@ -33,6 +34,15 @@ namespace TinhGiaThanhSP.Tests
             };
             timer.Start();
             return thongBao;
+        }
+
+        /// <summary>
+        /// Clicks a toolbar item as the mouse does: the toolbar's ItemClicked, then the item's Click.
+        /// </summary>
+        static void Bam(ToolStripItem item)
+        {
+            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item.Owner, new object[] { new ToolStripItemClickedEventArgs(item) });
+            item.PerformClick();
         }
 
         static T O<T>(Form f, string ten) where T : Control
@@ -94,31 +104,38 @@ namespace TinhGiaThanhSP.Tests
             frmBang bang = (frmBang)new frmMain().Mo(ten);
             bang.Show();
             int soDong = bang.bdn.BindingSource.Count;
-            bang.bdn.AddNewItem.PerformClick();
             Control[] truong = bang.pnl.Controls.Cast<Control>().Where(c => !(c is Label)).ToArray();
-            foreach (Control c in truong)
+            string[][] daGo = new string[2][];
+            for (int lan = 0; lan < 2; lan++)
             {
-                if (c is ComboBox)
-                    ((ComboBox)c).SelectedIndex = ((ComboBox)c).Items.Count - 1;
-                else if (c is DateTimePicker)
-                    ((DateTimePicker)c).Value = new DateTime(2024, 5, 6, 7, 8, 9);
-                else
-                    c.Text = So;
-                if (c == truong.Last())
-                    bang.ActiveControl = c;
-                else
-                    c.DataBindings[0].WriteValue();
+                Bam(bang.bdn.AddNewItem);
+                foreach (Control c in truong)
+                {
+                    if (c is ComboBox)
+                        ((ComboBox)c).SelectedIndex = ((ComboBox)c).Items.Count - 1 - lan;
+                    else if (c is DateTimePicker)
+                        ((DateTimePicker)c).Value = new DateTime(2024, 5, 6 + lan);
+                    else
+                        c.Text = lan == 0 || c == truong[0] ? So + lan : "";
+                    if (c == truong.Last())
+                        bang.ActiveControl = c;
+                    else
+                        c.DataBindings[0].WriteValue();
+                }
+                daGo[lan] = truong.Select(c => c.Text).ToArray();
             }
-            string[] daGo = truong.Select(c => c.Text).ToArray();
-            bang.bdn.Items.Cast<ToolStripItem>().Single(i => i.Text == "Lưu").PerformClick();
+            Bam(bang.bdn.Items.Cast<ToolStripItem>().Single(i => i.Text == "Lưu"));
             bang.Close();
 
             frmBang lai = (frmBang)new frmMain().Mo(ten);
             lai.Show();
             BindingSource bs = lai.bdn.BindingSource;
-            Assert.Equal(soDong + 1, bs.Count);
-            bs.Position = bs.Find(((DataTable)bs.DataSource).Columns[0].ColumnName, So);
-            Assert.Equal(daGo, lai.pnl.Controls.Cast<Control>().Where(c => !(c is Label)).Select(c => c.Text));
+            Assert.Equal(soDong + 2, bs.Count);
+            for (int lan = 0; lan < 2; lan++)
+            {
+                bs.Position = bs.Find(((DataTable)bs.DataSource).Columns[0].ColumnName, So + lan);
+                Assert.Equal(daGo[lan], lai.pnl.Controls.Cast<Control>().Where(c => !(c is Label)).Select(c => c.Text));
+            }
             lai.Close();
         }
 

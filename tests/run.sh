@@ -4,12 +4,12 @@
 set -e
 cd "$(dirname "$0")/.."
 started=()
-trap 'kill "${started[@]}" 2>/dev/null || true' EXIT
+db=$(mktemp -u /tmp/TinhGiaThanhSP-test-XXXXXX.db)
+trap 'kill "${started[@]}" 2>/dev/null; rm -f "$db"' EXIT
 if [ -z "$DISPLAY" ]; then
     Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 & started+=($!)
     export DISPLAY=:97
 fi
-db=$(mktemp -u /tmp/TinhGiaThanhSP-test-XXXXXX.db)
 python3 stubs/sqlserver.py 14330 "$db" & started+=($!)
 dotnet build tests/TinhGiaThanhSP.Tests.csproj -nologo -v q
 for i in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/14330) 2>/dev/null && break; sleep 0.2; done
