@@ -9,8 +9,8 @@ namespace TinhGiaThanhSP.DataAccess
         private SqlDataProvider _prov = new SqlDataProvider();
         public DataTable getDataNV()
         {
-            SqlCommand cmdCao = new SqlCommand("select * from NhanVien");
-            _prov.Load(cmdCao);
+            SqlCommand cmd = new SqlCommand("select * from NhanVien");
+            _prov.Load(cmd);
             // The provider itself is returned as the table, so Update works on the rows edited
             // through bindings.
             return _prov;

@@ -10,8 +10,8 @@ namespace TinhGiaThanhSP.DataAccess
         public DataTable getDataTo()
         {
             // To is bracketed because TO is a reserved word in SQL Server.
-            SqlCommand cmdCao = new SqlCommand("select * from [To]");
-            _prov.Load(cmdCao);
+            SqlCommand cmd = new SqlCommand("select * from [To]");
+            _prov.Load(cmd);
             return _prov;
         }
         public void Update()

@@ -10,8 +10,8 @@ namespace TinhGiaThanhSP.DataAccess
         private SqlDataProvider _prov = new SqlDataProvider();
         public DataTable getDataVanChuyen()
         {
-            SqlCommand cmdCao = new SqlCommand("select * from VanChuyen");
-            _prov.Load(cmdCao);
+            SqlCommand cmd = new SqlCommand("select * from VanChuyen");
+            _prov.Load(cmd);
             // The provider itself is returned as the table, so Update works on the same rows the
             // grid edits.
             return _prov;
