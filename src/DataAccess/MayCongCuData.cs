@@ -7,7 +7,7 @@ namespace TinhGiaThanhSP.DataAccess
     public class MayCongCuData
     {
         private SqlDataProvider _prov = new SqlDataProvider();
-        public System.Data.DataTable getmccData()
+        public DataTable getmccData()
         {
             SqlCommand cmd = new SqlCommand("select * from MayCongCu");
             _prov.Load(cmd);
